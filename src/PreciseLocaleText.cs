@@ -1,0 +1,17 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class PreciseLocaleText : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () {
+		// Needs a Text component on this object; it is filled once at Start with the locale
+		// values, one per line.
+		GetComponent<Text>().text = string.Format("LANGUAGE ID: {0} \nLANGUAGE: {1} \n REGION: {2} \n CURRENCY CODE: {3} \n CURRENCY SYMBOL: {4}",
+		                                          PreciseLocale.GetLanguageID(),
+		                                          PreciseLocale.GetLanguage(),
+		                                          PreciseLocale.GetRegion(),
+		                                          PreciseLocale.GetCurrencyCode(),
+		                                          PreciseLocale.GetCurrencySymbol());
+	}
+}

@@ -181,29 +181,7 @@ public class DialogueManager : MonoBehaviour {
 						if(line.IndexOf(stringSeparators) !=-1 )
 						{ // si je suis sur une ligne avec SEPARATOR '->'
 
-							//------------- save SousTitreListe[i].Text MANAGEMENT
-							if(tmpList.Count>0) //---- si j'ai deja mis au moins un truc dans la category
-							{
-								// The last collected line is the number of the next block, so it
-								// is dropped before joining.
-								tmpList.RemoveAt(tmpList.Count -1); // -------retire la dernière ligne lue (numéro du bloc suivant)
-								if(type == "Text")
-								{
-									// Text lines are joined with no separator, so a two-line
-									// subtitle becomes one run-on string.
-									SousTitreListe[sousTitreCount-1].Text = string.Join(string.Empty, tmpList.ToArray()); // ------rajoute le texte dans sousTitreCount-1
-								}
-								else if(type == "Code")
-								{
-									string temp =  tmpList[0];
-									// Only the part before '|' is kept, as the object name; the
-									// function is always "Grow".
-									string[] words = temp.Split('|');
-									TriggerList[triggerCount-1].TriggerObject = words[0];
-									TriggerList[triggerCount-1].TriggerFunction = "Grow";
-								}
-							}
-							//------------- END
+							CloseBlock(); //------------- save SousTitreListe[i].Text MANAGEMENT
 
 
 							string[] timeLines = line.Split(separatorChar,StringSplitOptions.None);//--------------- je récupère tout les caractères en cours de lecture et je le split en 2 éléments (1er=debut timeline  2eme=fin timeline)
@@ -234,12 +212,38 @@ public class DialogueManager : MonoBehaviour {
 						}
 						else
 						{//------------- ajoute la ligne a tmpList si pas d'ancre temporelle
-							// The final block is never closed by a later timing line, so its text
-							// or trigger target stays unset.
+							// The final block has no timing line after it; it is closed after the loop.
 							tmpList.Add(line);
 						}
 					}
+					CloseBlock();
 					break;
+
+					// Closes the block collected in tmpList, as the timing line of the next one or the end of the file does.
+					void CloseBlock()
+					{
+						if(tmpList.Count>0) //---- si j'ai deja mis au moins un truc dans la category
+						{
+							// The last collected line is the number of the next block (at the end
+							// of the file, its last empty line), so it is dropped before joining.
+							tmpList.RemoveAt(tmpList.Count -1); // -------retire la dernière ligne lue (numéro du bloc suivant)
+							if(type == "Text")
+							{
+								// Text lines are joined with no separator, so a two-line
+								// subtitle becomes one run-on string.
+								SousTitreListe[sousTitreCount-1].Text = string.Join(string.Empty, tmpList.ToArray()); // ------rajoute le texte dans sousTitreCount-1
+							}
+							else if(type == "Code")
+							{
+								string temp =  tmpList[0];
+								// Only the part before '|' is kept, as the object name; the
+								// function is always "Grow".
+								string[] words = temp.Split('|');
+								TriggerList[triggerCount-1].TriggerObject = words[0];
+								TriggerList[triggerCount-1].TriggerFunction = "Grow";
+							}
+						}
+					}
 					default:
 					//--If format not recognized
 					MonoBehaviour.print("fichier non pris en charge");

@@ -40,11 +40,12 @@ ITrackableEventHandler
     #endregion // UNTIY_MONOBEHAVIOUR_METHODS
 
     /// <summary>
-    /// Only ever false as shown, so the found branch always runs.
+    /// Set while the application is paused, so a found event then starts nothing.
     /// </summary>
     private bool _pausingApplication;
     void OnApplicationPause(bool pause)
     {
+        _pausingApplication = pause;
     }
 
     #region PUBLIC_METHODS

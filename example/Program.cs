@@ -3,6 +3,7 @@ using UnityEngine;
 using Vuforia;
 
 // The host's part: builds the poster scene, runs it, and prints what the screen shows as it changes.
+string last = null;
 PosterScene scene = PosterScene.Build();
 PlayerLoop.Run(0.1f);
 Show(scene, "start");
@@ -17,7 +18,7 @@ scene.poster.CameraReports(TrackableBehaviour.Status.NOT_FOUND);
 PlayerLoop.Frame();
 Show(scene, "poster lost");
 
-static void Show(PosterScene scene, string when)
+void Show(PosterScene scene, string when)
 {
 	ZenmevexAnimationVideo overlay = scene.Overlay();
 	string words = "";
@@ -34,9 +35,4 @@ static void Show(PosterScene scene, string when)
 		scene.dialogueManager.textSubtitle.text, words);
 	if (when != null || screen != last) Console.WriteLine("[screen {0,5:F2} s{1}] {2}", Time.time, when == null ? "" : ", " + when, screen);
 	last = screen;
-}
-
-partial class Program
-{
-	static string last;
 }

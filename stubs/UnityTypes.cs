@@ -25,9 +25,7 @@ namespace UnityEngine
 
 	public enum SystemLanguage
 	{
-		Arabic, Chinese, Czech, Danish, Dutch, English, Finnish, French, German, Greek, Hebrew, Hungarian,
-		Italian, Japanese, Korean, Norwegian, Polish, Portuguese, Romanian, Russian, Spanish, Swedish,
-		Turkish, Ukrainian, Unknown,
+		Chinese, English, French, Greek, Italian, Polish, Portuguese, Romanian, Russian, Spanish, Ukrainian, Unknown,
 	}
 
 	public static class Application
@@ -180,7 +178,6 @@ namespace UnityEngine
 		private readonly Vector3[] positions = new Vector3[2];
 
 		public void SetPosition(int index, Vector3 position) { positions[index] = position; }
-		public Vector3 GetPosition(int index) { return positions[index]; }
 	}
 
 	public class Mesh : Object

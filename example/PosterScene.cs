@@ -137,7 +137,7 @@ public class PosterScene
 	}
 
 	// Placeholder map: dark land on the southern half, white elsewhere.
-	private static Texture2D Map()
+	public static Texture2D Map()
 	{
 		var map = new Texture2D(16, 8);
 		for (int x = 0; x < 16; x++) {
@@ -160,7 +160,7 @@ public class PosterScene
 		return go;
 	}
 
-	private static GameObject Child(string name, GameObject parent)
+	public static GameObject Child(string name, GameObject parent)
 	{
 		var go = new GameObject(name);
 		go.transform.SetParent(parent.transform, false);

@@ -6,8 +6,7 @@ public class ComponentTests
 {
 	private static GameObject Child(string name, GameObject parent, Vector3 position)
 	{
-		var go = new GameObject(name);
-		go.transform.SetParent(parent.transform, false);
+		GameObject go = PosterScene.Child(name, parent);
 		go.transform.localPosition = position;
 		return go;
 	}
@@ -19,11 +18,7 @@ public class ComponentTests
 		var earth = new GameObject("Earth");
 		GameObject globe = Child("MapMonde", earth, Vector3.zero);
 		globe.layer = LayerMask.NameToLayer("MapMonde");
-		var map = new Texture2D(16, 8);
-		for (int x = 0; x < 16; x++) {
-			for (int y = 0; y < 4; y++) map.SetPixel(x, y, Color.black);
-		}
-		globe.AddComponent<Renderer>().material.mainTexture = map;
+		globe.AddComponent<Renderer>().material.mainTexture = PosterScene.Map();
 		globe.AddComponent<Collider>();
 		var spawn = globe.AddComponent<SpawnLogosOnSphere>();
 		spawn.nbSpawnMax = 4;

@@ -35,8 +35,7 @@ public class PosterSceneTests
 	{
 		PlayerLoop.Reset();
 		scene = PosterScene.Build();
-		GameObject part = new GameObject("PosterPart");
-		part.transform.SetParent(scene.poster.transform, false);
+		GameObject part = PosterScene.Child("PosterPart", scene.poster.gameObject);
 		part.AddComponent<Renderer>().enabled = false;
 		part.AddComponent<Collider>().enabled = false;
 		PlayerLoop.Frame();

@@ -127,7 +127,7 @@ namespace UnityEngine
 				c.awoken = true;
 				Send(c, "Awake");
 			}
-			bool on = active && c.isEnabled && !c.destroyed;
+			bool on = active && c.isEnabled;
 			if (!active) StopCoroutines(c);
 			if (on == c.on) return;
 			c.on = on;

@@ -253,7 +253,7 @@ namespace UnityEngine
 				float radius = 0.5f * MathF.Max(MathF.Abs(scale.x), MathF.Max(MathF.Abs(scale.y), MathF.Abs(scale.z)));
 				Vector3 toCentre = centre - ray.origin;
 				float along = Vector3.Dot(toCentre, ray.direction);
-				float inside = radius * radius - (toCentre.magnitude * toCentre.magnitude - along * along);
+				float inside = radius * radius - (Vector3.Dot(toCentre, toCentre) - along * along);
 				if (inside < 0) continue;
 				float distance = along - MathF.Sqrt(inside);
 				if (distance < 0) distance = along + MathF.Sqrt(inside);

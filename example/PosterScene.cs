@@ -48,7 +48,7 @@ public class PosterScene
 		scene.mediaPlayer.m_strFileName = "zenmevex.mp4";
 
 		GameObject logos = Root("Logos");
-		logos.AddComponent<generation_logos>().logos = new[] { Logo("LogoA"), Logo("LogoB") };
+		logos.AddComponent<generation_logos>().logos = new[] { Logo("LogoA"), Logo("LogoB"), Logo("LogoC"), Logo("LogoD"), Logo("LogoE"), Logo("LogoF") };
 
 		scene.overlayPrefab = BuildOverlay();
 

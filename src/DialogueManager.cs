@@ -19,9 +19,9 @@ public class DialogueManager : MonoBehaviour {
 	{ 
         //--SINGLETON rend dernière version récupéré sur le net ( ne renvoie plus d'erreur comme avant), mais rajoute quelque fois d'autres DialogueManager nommé ‘DialogueManager(Clone)’
         if (Instance != null && Instance != this){
-            // Only the GameObject of a duplicate is destroyed, but the code below still runs and
-            // makes the duplicate the Instance.
+            // A duplicate destroys its GameObject and leaves Instance and the shared AudioSource as they are.
             Destroy(this.gameObject);//----seul les clones seront détruit (l'objet d'origine ne se détruit pas malgré lui)
+            return;
          }
 
         Instance = this;//-(Motif de conception)
@@ -57,8 +57,9 @@ public class DialogueManager : MonoBehaviour {
 
 	public void BeginDialogue(MediaPlayerCtrl mediaPlayer, TextAsset passedTxt, string passedSousTitreFormat)
 	{
-		// The video path sets no clip, so Update reads the video position only while the shared
-		// AudioSource has no clip.
+		// The clip of an earlier audio dialogue is cleared, since Update reads the video position only
+		// while the shared AudioSource has no clip.
+		DialogueAudioSource.clip = null;
 		CurrentDialogue = new Dialogue(mediaPlayer, passedTxt, passedSousTitreFormat);
 		CurrentDialogue.Play();
 		CurrentSousTitreIndex=0;
@@ -368,11 +369,11 @@ public class DialogueManager : MonoBehaviour {
 
     protected virtual void UpdateSubtitle(float currentAudioTime)
 	{
-        // Assumes CurrentDialogue and its subtitle list exist; Update calls this as soon as a clip
-        // or video is set.
+        // Assumes CurrentDialogue exists; Update calls this as soon as a clip or video is set. A
+        // dialogue with no subtitle file shows nothing.
         TimeSpan CurrentAudioTimeSpan = TimeSpan.FromSeconds(currentAudioTime);
 
-        if (CurrentDialogue.SousTitreListe.dialogueSousTitre !=null)
+        if (CurrentDialogue.SousTitreListe != null && CurrentDialogue.SousTitreListe.dialogueSousTitre !=null)
         {
             // At most one subtitle advances per frame, and only in order; seeking back never
             // rewinds the index.

@@ -56,11 +56,12 @@ public class SmoothRescale : MonoBehaviour {
 
 			transform.localScale = scaleToGo;
 
-			// value and _initScale are reset only when a callback is set.
-			if (animated && callbackOnRescaleFinished != null) {
+			// value and _initScale are reset once the target is reached, with or without a callback.
+			if (animated) {
 
 				animated = false;
-				callbackOnRescaleFinished(this);
+				if (callbackOnRescaleFinished != null)
+					callbackOnRescaleFinished(this);
 				value = 0;
 				_initScale = transform.localScale;
 			}

@@ -88,14 +88,13 @@ public class SpawnLogosOnSphere : MonoBehaviour {
 
 	private IEnumerator ScrRandomNoiseDelayCoroutine(TranslationAnimationObject tao) {
 		float secondsToGoToMax = 2f;
-		// Grows by 2×fixedDeltaTime each rendered frame, not by real time; with 0.02 that is 0.04
-		// per frame, about 26 frames to pass 1.
-		float step = secondsToGoToMax * Time.fixedDeltaTime;
+		// The step is per second: each frame adds its share, so the noise reaches 1 in two seconds.
+		float step = 1f / secondsToGoToMax;
 		Debug.Log("step = " + step);
 
 		tao.noiseFactor = 0f;
 		while(tao.noiseFactor <= LOGO_NOISE_FACTOR) {
-			tao.noiseFactor += step;
+			tao.noiseFactor += step * Time.deltaTime;
 			yield return null;
 		}
 	}

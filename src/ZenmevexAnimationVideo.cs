@@ -109,9 +109,8 @@ public class ZenmevexAnimationVideo : MonoBehaviour {
 		yield return new WaitForSeconds(TIME_BEFORE_SPHERE_TRANSLATION);
 		TranslationAnimationObject tao = goMapMonde.GetComponent<TranslationAnimationObject>();
 		tao.enabled = true;
-		// positionToGo is compared with the world position, so with defaults the target is world
-		// point (-0.9, 0, 0).
-		tao.positionToGo = Vector3.right * MAX_DISTANCE_SPHERE_FROM_AFFICHE;
+		// positionToGo is compared with the world position, so the target is offset from this object.
+		tao.positionToGo = transform.position + Vector3.right * MAX_DISTANCE_SPHERE_FROM_AFFICHE;
 
 	}
 
@@ -229,13 +228,14 @@ public class ZenmevexAnimationVideo : MonoBehaviour {
 		slos.SetLogosPrefabs (logos);
 		slos.enabled = true;
 
-		// Every entry must be spawned by now; with defaults, spawning has 4 s before dispersion
-		// starts.
+		// Logos not yet spawned by now are still null and are skipped; removing the orbit of the
+		// last one spawned also stops the spawning, which waits for that orbit to advance.
 		int count = _arrayOfLogos.Length;
 
 		for (int i = 0; i < count; i++) {
 
 			GameObject logo = _arrayOfLogos [i];
+			if (logo == null) continue;
 	
 			// The orbit component is removed first, so the orbit no longer moves the logo.
 			Destroy (logo.GetComponent<MoveAroundEllipticTrajectory> ());

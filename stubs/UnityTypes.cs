@@ -114,9 +114,11 @@ namespace UnityEngine
 	}
 
 	// Plays nothing: its playback position moves with game time, backwards for a negative pitch.
+	// Setting the clip stops it.
 	public class AudioSource : Behaviour
 	{
-		public AudioClip clip { get; set; }
+		private AudioClip _clip;
+		public AudioClip clip { get { return _clip; } set { _clip = value; isPlaying = false; } }
 		public float pitch { get; set; } = 1f;
 		public float time { get; set; }
 		public int timeSamples { get { return clip ? (int)(time * clip.frequency) : 0; } }

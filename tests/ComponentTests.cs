@@ -131,6 +131,9 @@ public class ComponentTests
 		PlayerLoop.Run(0.5f);
 		Assert.Equal(stoppedAt, stop.transform.position);
 		Assert.Equal((1, 1, 1), (reached, rescaled, ended));
+		growCurve.scaleToGo = Vector3.one;
+		PlayerLoop.Run(0.5f);
+		Assert.Equal(2f, growCurve.transform.localScale.x, 2);
 	}
 
 	[Fact]

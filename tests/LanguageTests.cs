@@ -1,4 +1,6 @@
+using System;
 using System.Globalization;
+using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -61,6 +63,12 @@ public class LanguageTests
 		var dialogue = go.AddComponent<DialogueManager>();
 		dialogue.textSubtitle = new GameObject("Subtitle").AddComponent<Text>();
 		go.SetActive(true);
+		// A second manager waking leaves the first one and its AudioSource in place.
+		AudioSource shared = DialogueManager.DialogueAudioSource;
+		new GameObject("DialogueManager(Clone)").AddComponent<DialogueManager>();
+		PlayerLoop.Frame();
+		Assert.Same(dialogue, DialogueManager.Instance);
+		Assert.Same(shared, DialogueManager.DialogueAudioSource);
 		AudioClip clip = AudioClip.Create("voice", 44100 * 4, 1, 44100, false);
 
 		dialogue.BeginDialogue(clip, Resources.Load("Subtitles") as TextAsset, "srt");
@@ -72,5 +80,21 @@ public class LanguageTests
 		Assert.Equal("Every journey starts with a desire.", dialogue.textSubtitle.text);
 		PlayerLoop.Run(2f);
 		Assert.Equal("Brands from all over the world share it.", dialogue.textSubtitle.text);
+
+		// A video dialogue after the audio one follows the video's position.
+		var video = new GameObject("Video").AddComponent<MediaPlayerCtrl>();
+		video.Load("zenmevex.mp4");
+		video.m_bAutoPlay = true;
+		dialogue.BeginDialogue(video, Resources.Load("Subtitles") as TextAsset, "srt");
+		PlayerLoop.Run(0.6f);
+		Assert.Equal("Every journey starts with a desire.", dialogue.textSubtitle.text);
+
+		// Audio with no subtitle file: Update must not fail.
+		TextWriter stderr = Console.Error, errors = new StringWriter();
+		Console.SetError(errors);
+		dialogue.BeginDialogue(clip, null, "srt");
+		PlayerLoop.Frame();
+		Console.SetError(stderr);
+		Assert.Equal("", errors.ToString());
 	}
 }

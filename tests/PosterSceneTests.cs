@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using UnityEngine;
 using Vuforia;
 using Xunit;
@@ -76,6 +77,7 @@ public class PosterSceneTests
 	public void OverlaySequence()
 	{
 		ZenmevexAnimationVideo overlay = FoundPoster();
+		scene.poster.transform.position = new Vector3(0f, 0f, 2f); // tracked away from the world origin
 		Transform leftDoor = overlay.boxDoors.leftDoor.transform, rightDoor = overlay.boxDoors.rightDoor.transform;
 		At(0.1f);
 		Assert.Same(scene.handler.textureAffiche, overlay.boxDoors.transform.GetChild(0).GetComponent<Renderer>().material.mainTexture);
@@ -87,7 +89,7 @@ public class PosterSceneTests
 		Assert.True(overlay.audioSource.isPlaying);
 
 		At(5f);
-		Near(new Vector3(-0.9f, 0f, 0f), overlay.goMapMonde.transform.position);
+		Near(new Vector3(-0.9f, 0f, 2f), overlay.goMapMonde.transform.position);
 		Near(Vector3.one * 1.75f, overlay.goMapMonde.transform.localScale);
 		Assert.True(overlay.goVideoQuad.activeSelf && overlay.goVideoQuad.GetComponent<Renderer>().enabled);
 		Assert.Equal(MediaPlayerCtrl.MEDIAPLAYER_STATE.PLAYING, scene.mediaPlayer.GetCurrentState());
@@ -95,7 +97,7 @@ public class PosterSceneTests
 
 		At(9.9f);
 		MoveAroundEllipticTrajectory[] orbits = overlay.GetComponentsInChildren<MoveAroundEllipticTrajectory>();
-		Assert.Equal(2, orbits.Length);
+		Assert.Equal(4, orbits.Length);
 		foreach (MoveAroundEllipticTrajectory orbit in orbits) {
 			Vector3 fromCentre = orbit.transform.position - orbit.ellipseCenter;
 			Assert.Equal(0.8f, new Vector3(fromCentre.x, 0f, fromCentre.z).magnitude, 3);
@@ -104,8 +106,12 @@ public class PosterSceneTests
 		GameObject logo = orbits[0].gameObject;
 		Vector3 orbitingAt = logo.transform.position;
 
+		TextWriter stderr = Console.Error, errors = new StringWriter();
+		Console.SetError(errors);
 		At(11f);
-		Assert.Null(logo.GetComponent<MoveAroundEllipticTrajectory>());
+		Console.SetError(stderr);
+		Assert.Equal("", errors.ToString());
+		Assert.Empty(overlay.GetComponentsInChildren<MoveAroundEllipticTrajectory>());
 		Assert.True(logo.GetComponent<ScrRotate>().enabled);
 		Assert.True(Vector3.Distance(orbitingAt, logo.transform.position) > 0.15f);
 		Assert.False(overlay.goVideoQuad.activeSelf);
@@ -113,7 +119,7 @@ public class PosterSceneTests
 		Assert.Equal(-2f, overlay.audioSource.pitch);
 
 		At(17f);
-		Near(new Vector3(0.3f, 0f, 0f), overlay.goMapMonde.transform.position);
+		Near(new Vector3(0.3f, 0f, 2f), overlay.goMapMonde.transform.position);
 		Assert.False(overlay.goMapMonde.activeSelf || overlay.goFlare.activeSelf || overlay.goMask.activeSelf || overlay.goFond.activeSelf);
 
 		At(21.6f);

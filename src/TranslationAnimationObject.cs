@@ -31,8 +31,7 @@ public class TranslationAnimationObject : MonoBehaviour {
 		get { return _positionToGo;}
 		set { _positionToGo = value;
 				initPositionToGo = _positionToGo;  
-				ReinitAnimationTranslation ();
-					;}
+				ReinitAnimationTranslation ();}
 	}
 
 	public void ReinitAnimationTranslation () {

@@ -188,7 +188,7 @@ public class ZenmevexAnimationVideo : MonoBehaviour {
 
 		for (int i = 0; i < count; i++) {
 
-			GameObject newLogo = (GameObject) Instantiate (logos [i]);
+			GameObject newLogo = Instantiate (logos [i]);
 			newLogo.transform.SetParent (transform, true);
 
 			MoveAroundEllipticTrajectory maet = newLogo.AddComponent<MoveAroundEllipticTrajectory> ();

@@ -101,7 +101,7 @@ ITrackableEventHandler
         // duplicate it.
         if (_goZenmevexAnimationVideo == null)
         {
-            _goZenmevexAnimationVideo = Instantiate(prefabZenmevexAnimationVideo) as GameObject;
+            _goZenmevexAnimationVideo = Instantiate(prefabZenmevexAnimationVideo);
             // worldPositionStays false keeps the prefab's local offset relative to the poster
             // instead of its world pose.
             _goZenmevexAnimationVideo.transform.SetParent(transform, false);

@@ -31,13 +31,13 @@ public class ButterflyEngine : MonoBehaviour
 	{	
 		foreach (Transform item in ButterflysRoot.transform) {
 			
-			Butterfly Butterfly = new Butterfly (item, EmitterDirection);
+			Butterfly butterfly = new Butterfly (item, EmitterDirection);
 
-			AllButterFly.Add (Butterfly);
+			AllButterFly.Add (butterfly);
 		}
 
 		// On tri la liste de papillions par leur position en y
-		AllButterFly = AllButterFly.OrderByDescending (Butterfly => Butterfly.PosOrigin.y).ToList();
+		AllButterFly = AllButterFly.OrderByDescending (butterfly => butterfly.PosOrigin.y).ToList();
 
 		int cmp = 0;
 

@@ -84,9 +84,9 @@ public class LanguageManager : MonoBehaviour
         _currentLanguage = language.ToString();
 
         // Each Text object's name is its translation key.
-        foreach (Text textToTranslate in textToTranslate)
+        foreach (Text text in textToTranslate)
         {
-            textToTranslate.text = GetTraduction(textToTranslate.name);
+            text.text = GetTraduction(text.name);
         }
     }
 

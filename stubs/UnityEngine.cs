@@ -25,9 +25,7 @@ namespace UnityEngine
 
 		public static void Destroy(Object obj) { PlayerLoop.Destroy(obj); }
 
-		public static Object Instantiate(Object original) { return PlayerLoop.Clone((GameObject)original); }
-
-		public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
+		public static T Instantiate<T>(T original) where T : Object { return (T)(Object)PlayerLoop.Clone((GameObject)(Object)original); }
 
 		public static T FindObjectOfType<T>() where T : Object { return PlayerLoop.Find<T>(); }
 	}
